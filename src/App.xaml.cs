@@ -55,13 +55,13 @@ namespace YoubiiTube
         }
         #region Single instance
 
-        private static void IsAppAlreadyRunning()
+        private static bool IsAppAlreadyRunning()
         {
             var currentProcess = Process.GetCurrentProcess();
             var isAppAlreadyRunning = Process.GetProcessesByName(currentProcess.ProcessName).Any(p => p.Id != currentProcess.Id);
-            // Shutdown does not return early, so the rest of OnStartup still runs for the
-            // duplicate instance.
+            // Shutdown does not return early, so OnStartup returns at once when this is true.
             if (isAppAlreadyRunning) Current.Shutdown();
+            return isAppAlreadyRunning;
         }
 
         #endregion
@@ -70,7 +70,7 @@ namespace YoubiiTube
 
         protected override void OnStartup(StartupEventArgs e)
         {
-            IsAppAlreadyRunning();
+            if (IsAppAlreadyRunning()) return;
             if (!MyGlobals.TobiiLoadingFailed)
             {
                 InitializeEyeControl();

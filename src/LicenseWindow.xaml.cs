@@ -237,7 +237,7 @@ namespace YoubiiTube
 
         private void imgStop_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            
+            this.Close();
         }
 
         private void btnTrial_Click(object sender, RoutedEventArgs e)

@@ -486,9 +486,8 @@ namespace YoubiiTube
             maxThumbCount = 2 * Convert.ToInt32(Math.Floor(mainWrapPanel.ActualHeight / height));
             int iCount = maxThumbCount;
             mainWrapPanel.Children.Clear();
-            // A list with at most maxThumbCount + 1 items is shown in one go with both arrows
-            // hidden.
-            if (y2List.Count-1 <= iCount)
+            // A list that fits one page is shown in one go with both arrows hidden.
+            if (y2List.Count <= iCount)
             {
                 iCount = y2List.Count;
                 btnDown.Visibility = Visibility.Hidden;
@@ -605,8 +604,6 @@ namespace YoubiiTube
         private void imgKeyboard_MouseLeftButtonDown(object sender, RoutedEventArgs e)
         {
             MyKeyboard myWindow = MyKeyboardExists("TobiiKeyboard") as MyKeyboard;
-            // The keyboard window is made transparent before being shown modally.
-            myWindow.Opacity = 0;
             var dialogResult = myWindow.ShowDialog();
             // An empty entry leaves the search box untouched; otherwise the box gets the text even
             // when the dialog was not confirmed.
