@@ -67,31 +67,19 @@ namespace YoubiiTube
         /// </summary>
         public static void SaveToYT_ID(string name, string attributeName, string attributeValue)
         {
-            XDocument doc = LoadSettings(settingsXml);
-            XElement root = YT_ID(doc);
+            XElement root = SetXElement(settingsXml, "YT_ID", "", "");
             if (root.Element(name) == null)
             {
                 root.Add(new XElement(name, new XAttribute(attributeName, attributeValue)));
-                doc.Save(settingsXml);
+                root.Document.Save(settingsXml);
             }
         }
 
         public static void DeleteYT_ID(string name)
         {
-            XDocument doc = LoadSettings(settingsXml);
-            YT_ID(doc).Elements(name).Remove();
-            doc.Save(settingsXml);
-        }
-
-        private static XElement YT_ID(XDocument doc)
-        {
-            XElement root = doc.Root.Element("YT_ID");
-            if (root == null)
-            {
-                root = new XElement("YT_ID");
-                doc.Root.Add(root);
-            }
-            return root;
+            XElement root = SetXElement(settingsXml, "YT_ID", "", "");
+            root.Elements(name).Remove();
+            root.Document.Save(settingsXml);
         }
     }
 }
