@@ -84,8 +84,18 @@ namespace YoubiiTube
                 // One request with up to 50 results; there is no further page fetch.
                 searchListRequest.MaxResults = 50;
 
-                // Obtain results
-                var searchListResponse = await searchListRequest.ExecuteAsync();
+                // Obtain results; the callers do not await this search, so a failed request is
+                // shown here.
+                Google.Apis.YouTube.v3.Data.SearchListResponse searchListResponse;
+                try
+                {
+                    searchListResponse = await searchListRequest.ExecuteAsync();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 y2List.Clear();
                 foreach (var searchResult in searchListResponse.Items)
                 {
