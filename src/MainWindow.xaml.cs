@@ -163,7 +163,7 @@ namespace YoubiiTube
         {
             if (videoID != string.Empty)
             {
-                y2Browser.Source = new Uri(YouTubeProvider.GetVideoUrlFRomID(videoID), UriKind.Absolute);
+                y2Browser.Source = new Uri(YouTubeProvider.GetVideoUrlFromID(videoID), UriKind.Absolute);
             }
         }
 
@@ -433,7 +433,7 @@ namespace YoubiiTube
             // y2Browser_LoadCompleted fires.
             StartStopWait(true);
             y2Browser.Visibility = Visibility.Collapsed;
-            string url = YouTubeProvider.GetVideoUrlFRomID((sender as YouTubeResultControl).Tag.ToString());
+            string url = YouTubeProvider.GetVideoUrlFromID((sender as YouTubeResultControl).Tag.ToString());
             url = YouTubeProvider.GetEmbedUrlFromLink(url);
 
             y2Browser.Source = new Uri(url, UriKind.Absolute);

@@ -11,7 +11,7 @@ namespace YoubiiTube
         // An ID after "v=" in a watch address or after "/embed/", or a bare ID.
         private static readonly Regex videoIdRegex = new Regex(@"[?&]v=([A-Za-z0-9_-]+)|/embed/([A-Za-z0-9_-]+)|^([A-Za-z0-9_-]+)$");
 
-        public static string GetVideoUrlFRomID(string id)
+        public static string GetVideoUrlFromID(string id)
         {
             return "https://www.youtube.com/watch?v=" + id;
         }

@@ -7,7 +7,7 @@ namespace YoubiiTube.Tests
         [Fact]
         public void WatchAddressGivesEmbedAddressAndBackTheId()
         {
-            string watch = YouTubeProvider.GetVideoUrlFRomID("-9b_Zk");
+            string watch = YouTubeProvider.GetVideoUrlFromID("-9b_Zk");
             string embed = YouTubeProvider.GetEmbedUrlFromLink(watch);
 
             Assert.Equal("https://www.youtube.com/embed/-9b_Zk", embed);
