@@ -355,7 +355,7 @@ namespace YoubiiTube
             {
                 startIndex -= maxThumbCount;
             }
-            int enDIndex = startIndex + maxThumbCount;
+            int endIndex = startIndex + maxThumbCount;
             if (y2List == null)
             {
                 return;
@@ -376,9 +376,9 @@ namespace YoubiiTube
 
             mainWrapPanel.Children.Clear();
             // The last page is cut at the list end and has no down arrow.
-            if (y2List.Count <= enDIndex)
+            if (y2List.Count <= endIndex)
             {
-                enDIndex = y2List.Count;
+                endIndex = y2List.Count;
                 btnDown.Visibility = Visibility.Collapsed;
             }
             else
@@ -386,7 +386,7 @@ namespace YoubiiTube
                 btnDown.Visibility = Visibility.Visible;
             }
             // Add the search result to the form
-            for (int i = startIndex; i < enDIndex; i++)
+            for (int i = startIndex; i < endIndex; i++)
             {
                 string y2Title;
                 string y2ID;
