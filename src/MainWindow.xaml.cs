@@ -545,7 +545,7 @@ namespace YoubiiTube
         {
             XElement root = MyToolbox.SetXElement(MyToolbox.settingsXml, "YT_ID", "", "");
 
-            List<string> xpathNames = new List<string>();
+            List<string> videoIds = new List<string>();
 
             foreach (XElement idElm in root.Elements())
             {
@@ -554,11 +554,11 @@ namespace YoubiiTube
                 // Strips the "x" prefix added when an ID is saved, giving back the plain video ID.
                 nameKey = nameKey.Remove(0, 1);
 
-                xpathNames.Add(nameKey);
+                videoIds.Add(nameKey);
             }
 
             // Check to see if value is in list
-            int result = xpathNames.IndexOf(idFromUrl);
+            int result = videoIds.IndexOf(idFromUrl);
 
             if (result == -1)
             {
@@ -573,7 +573,7 @@ namespace YoubiiTube
             #region Video Load
             XElement root = MyToolbox.SetXElement(MyToolbox.settingsXml, "YT_ID", "", "");
 
-            List<string> xpathNames = new List<string>();
+            List<string> videoIds = new List<string>();
 
             foreach (XElement idElm in root.Elements())
             {
@@ -581,13 +581,13 @@ namespace YoubiiTube
                 string nameKey = idElm.Name.ToString();
                 nameKey = nameKey.Remove(0, 1);
 
-                xpathNames.Add(nameKey);
+                videoIds.Add(nameKey);
             }
 
             // Reverses document order so the element listed last comes first.
-            xpathNames.Reverse();
+            videoIds.Reverse();
             // Replaces the search results, so paging now walks the favourites.
-            y2List = YouTubeProvider.LoadVideosFromList(xpathNames);
+            y2List = YouTubeProvider.LoadVideosFromList(videoIds);
             ShowThumbs();
             imgLoadUrls.Visibility = Visibility.Collapsed;
             imgReturn.Visibility = Visibility.Visible;
