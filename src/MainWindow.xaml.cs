@@ -388,12 +388,6 @@ namespace YoubiiTube
             // Add the search result to the form
             for (int i = startIndex; i < endIndex; i++)
             {
-                string y2Title;
-                string y2ID;
-                string y2ThumbNailUrl;
-                y2Title = y2List[i].y2Title;
-                y2ID = y2List[i].y2ID;
-                y2ThumbNailUrl = y2List[i].y2ThumbNailUrl;
                 YouTubeResultControl result = new YouTubeResultControl();
                 if (MyGlobals.TobiiLoadingFailed == true)
                 {
@@ -403,11 +397,11 @@ namespace YoubiiTube
                 {
                     SetThumbNailTobiiCode(result);
                 }
-                BitmapImage bitMap = new BitmapImage(new Uri(y2ThumbNailUrl, UriKind.RelativeOrAbsolute));
+                BitmapImage bitMap = new BitmapImage(new Uri(y2List[i].y2ThumbNailUrl, UriKind.RelativeOrAbsolute));
 
                 result.imageMain.Source = bitMap;
-                result.titleBlock.Text = y2Title;
-                result.Tag = y2ID;
+                result.titleBlock.Text = y2List[i].y2Title;
+                result.Tag = y2List[i].y2ID;
 
                 // Half the panel width puts two thumbnails on each row.
                 result.Width = mainWrapPanel.ActualWidth / 2;
@@ -511,13 +505,6 @@ namespace YoubiiTube
             // Add the search result to the form
             for (int i = startIndex; i < iCount; i++)
             {
-                string y2Title;
-                string y2ID;
-                string y2ThumbNailUrl;
-
-                y2Title = y2List[i].y2Title;
-                y2ID = y2List[i].y2ID;
-                y2ThumbNailUrl = y2List[i].y2ThumbNailUrl;
                 YouTubeResultControl result = new YouTubeResultControl();
                 if (MyGlobals.TobiiLoadingFailed == true)
                 {
@@ -527,11 +514,11 @@ namespace YoubiiTube
                 {
                     SetThumbNailTobiiCode(result);
                 }
-                BitmapImage bitMap = new BitmapImage(new Uri(y2ThumbNailUrl, UriKind.RelativeOrAbsolute));
+                BitmapImage bitMap = new BitmapImage(new Uri(y2List[i].y2ThumbNailUrl, UriKind.RelativeOrAbsolute));
 
                 result.imageMain.Source = bitMap;
-                result.titleBlock.Text = y2Title;
-                result.Tag = y2ID;
+                result.titleBlock.Text = y2List[i].y2Title;
+                result.Tag = y2List[i].y2ID;
 
                 result.Width = mainWrapPanel.ActualWidth / 2;
                 result.Height = height;
