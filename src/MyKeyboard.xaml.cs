@@ -47,7 +47,7 @@ namespace YoubiiTube {
 		/// </summary>
 		private void SetKeyboardTobiiCode() {
 			Style style = this.TryFindResource("tobiiStyle") as Style;
-			k1.Style = style; k1.Style = style; k2.Style = style; k3.Style = style; k4.Style = style; k5.Style = style; k6.Style = style; k7.Style = style; k8.Style = style;
+			k1.Style = style; k2.Style = style; k3.Style = style; k4.Style = style; k5.Style = style; k6.Style = style; k7.Style = style; k8.Style = style;
 			k9.Style = style; k10.Style = style; k11.Style = style; k12.Style = style; k13.Style = style; k14.Style = style; k15.Style = style; k16.Style = style;
 			k17.Style = style; k18.Style = style; k19.Style = style; k20.Style = style; k21.Style = style; k22.Style = style; k23.Style = style; k24.Style = style;
 			k25.Style = style; k26.Style = style; k27.Style = style; k28.Style = style; k29.Style = style; k30.Style = style;
